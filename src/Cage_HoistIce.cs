@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Ice cage on a hoist (switch id 604): raised like Cage_Hoist.
+/// </summary>
+public class Cage_HoistIce : Cage_Hoist {
+
+	public IEnumerator CageUp(Vector3 cameraPos){
+		return CageOpen(cameraPos);
+	}
+}
