@@ -28,7 +28,10 @@ public abstract class GameTest : IDisposable
 		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
-	protected bool Heard(string sound) { return output.ToString().Contains("sound: " + sound); }
+	protected bool Heard(string sound) { return Count(sound) > 0; }
+
+	/// <summary>How often a sound whose name starts so was played.</summary>
+	protected int Count(string sound) { return output.ToString().Split("sound: " + sound).Length - 1; }
 
 	protected static void Run(float seconds) { Engine.Run(seconds); }
 
@@ -50,6 +53,19 @@ public abstract class GameTest : IDisposable
 		dino.m_Particle = Scene.Obj("Stars", dino.gameObject).AddComponent<ParticleSystem>();
 		dino.howlVoice = new[] { "dinosaur_oh_2" };
 		return dino;
+	}
+
+	/// <summary>An object with a position tween to (0, 5) and a scale tween that keeps its size, both stopped.</summary>
+	protected static GameObject Tweened(string name, GameObject parent = null)
+	{
+		GameObject go = Scene.Collider(name, parent);
+		TweenPosition move = go.AddComponent<TweenPosition>();
+		move.to = new Vector3(0f, 5f, 0f);
+		move.enabled = false;
+		TweenScale size = go.AddComponent<TweenScale>();
+		size.from = size.to = Vector3.one;
+		size.enabled = false;
+		return go;
 	}
 
 	protected static GameObject Body(string name, GameObject parent = null, float x = 0f, float y = 0f)
