@@ -119,21 +119,29 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenPosition : UITweener
+/// <summary>A tween of a Vector3 value.</summary>
+public abstract class TweenVector3 : UITweener
 {
 	public Vector3 from, to;
 
-	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+	public abstract Vector3 value { get; set; }
 
 	protected override void OnUpdate(float factor) { value = Vector3.Lerp(from, to, factor); }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : TweenVector3
 	{
-		TweenPosition comp = Begin<TweenPosition>(go, duration);
+		T comp = Begin<T>(go, duration);
 		comp.from = comp.value;
-		comp.to = pos;
+		comp.to = target;
 		return comp;
 	}
+}
+
+public class TweenPosition : TweenVector3
+{
+	public override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin<TweenPosition>(go, duration, pos); }
 }
 
 /// <summary>Tweens the Euler angles, so it turns through the angle values, not the shortest way.</summary>
@@ -154,21 +162,11 @@ public class TweenRotation : UITweener
 	}
 }
 
-public class TweenScale : UITweener
+public class TweenScale : TweenVector3
 {
-	public Vector3 from, to;
+	public override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
-	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-
-	protected override void OnUpdate(float factor) { value = Vector3.Lerp(from, to, factor); }
-
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		return comp;
-	}
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) { return Begin<TweenScale>(go, duration, scale); }
 }
 
 /// <summary>Tweens the alpha of the object's SpriteRenderer colour.</summary>
