@@ -35,7 +35,7 @@ public static class Program
 		Console.WriteLine("T-Rex walked right to " + rex.transform.position + ", now " + rex._PlayerState);
 		Scene.Touch(meat.m_Meat);
 		Scene.RunUntil(() => !meat, 10f);
-		Console.WriteLine("meat eaten at " + rex.transform.position);
+		Console.WriteLine("meat eaten and destroyed; T-Rex at " + rex.transform.position);
 		Engine.Run(1.5f);
 		Console.WriteLine("T-Rex " + rex._PlayerState + ", " + rex._ControlMode);
 	}

@@ -66,10 +66,10 @@ namespace UnityEngine
 		public static void IgnoreCollision(Collider2D a, Collider2D b) { ignored.Add(new KeyValuePair<Collider2D, Collider2D>(a, b)); }
 	}
 
-	/// <summary>An orthographic camera showing orthographicSize units above and below its centre.</summary>
+	/// <summary>An orthographic camera showing OrthographicSize units above and below its centre.</summary>
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
+		const float OrthographicSize = 5f;
 
 		/// <summary>The camera on the active object tagged MainCamera.</summary>
 		public static Camera main
@@ -81,7 +81,7 @@ namespace UnityEngine
 			}
 		}
 
-		float UnitsPerPixel { get { return orthographicSize * 2f / Screen.height; } }
+		float UnitsPerPixel { get { return OrthographicSize * 2f / Screen.height; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
