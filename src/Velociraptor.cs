@@ -47,10 +47,14 @@ public class Velociraptor : MonoBehaviour {
 			}
 		}
 
-		// The art faces left, so the raptor is mirrored when it runs right.
-		float speed = _VctState==VctState.Come||_VctState==VctState.Back ? moveSpeed*direction : 0;
-		transform.localScale = new Vector3(-direction,1,1);
-		rigidbody2D.velocity = new Vector2(speed,rigidbody2D.velocity.y);
+		// It runs while coming or going back, facing its way (the art faces left), and stands while
+		// meeting.
+		if(_VctState==VctState.Come||_VctState==VctState.Back){
+			transform.localScale = new Vector3(-direction,1,1);
+			rigidbody2D.velocity = new Vector2(moveSpeed*direction,rigidbody2D.velocity.y);
+		}else{
+			rigidbody2D.velocity = new Vector2(0,rigidbody2D.velocity.y);
+		}
 	}
 
 	IEnumerator MeetTRex(){
