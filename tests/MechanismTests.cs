@@ -53,6 +53,8 @@ public class MechanismTests : GameTest
 		Run(0.1f);
 		LineRenderer line = balloon.rope.GetComponent<LineRenderer>();
 		Assert.Equal(balloon.rope.chains[2].position, line.GetPosition(2));
+		Run(2f);
+		Assert.NotEqual(0f, balloon.rigidbody2D.velocity.x);
 		Send(balloon.m_Trigger, "OnTriggerEnter2D", rex.gameObject);
 		Assert.False(balloon.rope.chains[0].rigidbody2D.isKinematic);
 		Assert.True(Heard("balloon_fly"));
