@@ -28,7 +28,7 @@ public static class Program
 		Meat meat = Scene.Meat(25f);
 		Engine.Run(0.5f);
 		Vector2 right = Scene.Beside(rex, 200f);
-		Scene.Down(null, right);
+		FingerGestures.Down(right);
 		Engine.Run(1f);
 		FingerGestures.Up(right);
 		Engine.Run(0.5f);

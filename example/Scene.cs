@@ -83,12 +83,6 @@ public static class Scene
 		return map;
 	}
 
-	/// <summary>A finger down at screenPos over the object (null: empty screen).</summary>
-	public static void Down(GameObject over, Vector2 screenPos)
-	{
-		FingerGestures.Down(screenPos, over);
-	}
-
 	/// <summary>A finger that goes down on the object and comes up again.</summary>
 	public static void Touch(GameObject go)
 	{

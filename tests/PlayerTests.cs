@@ -23,7 +23,7 @@ public class PlayerTests : GameTest
 	{
 		T_RexControl rex = TRex();
 		Run(0.1f);
-		Down(null, Beside(rex, 100f));
+		FingerGestures.Down(Beside(rex, 100f));
 		Run(0.5f);
 		Assert.Equal(7f, rex.rigidbody2D.velocity.x);
 		Assert.Equal("paoXIU2", rex._sA.AnimationName);
@@ -33,7 +33,7 @@ public class PlayerTests : GameTest
 		Run(0.1f);
 		Assert.Equal(State.Idle, rex._PlayerState);
 		Assert.Equal(0f, rex.rigidbody2D.velocity.x);
-		Down(null, Beside(rex, -100f));
+		FingerGestures.Down(Beside(rex, -100f));
 		Run(0.2f);
 		Assert.Equal(-7f, rex.rigidbody2D.velocity.x);
 		Assert.Equal(-1f, rex.transform.localScale.x);
@@ -46,11 +46,11 @@ public class PlayerTests : GameTest
 		GameObject button = Collider("Button");
 		button.tag = "UI";
 		Run(0.1f);
-		Down(button, Beside(rex, 100f));
+		FingerGestures.Down(Beside(rex, 100f), button);
 		Run(0.2f);
 		FingerGestures.Up(Vector2.zero);
 		rex.PlayerLoseIdle();
-		Down(null, Beside(rex, 100f));
+		FingerGestures.Down(Beside(rex, 100f));
 		Run(0.2f);
 		Assert.Equal(State.Idle, rex._PlayerState);
 		Assert.Equal(0f, rex.rigidbody2D.velocity.x);
@@ -69,7 +69,7 @@ public class PlayerTests : GameTest
 		Send(rex.playerHead, "OnTriggerEnter2D", stone);
 		Assert.Equal(T_RexControl.MoveMode.Push, rex._MoveMode);
 		Assert.True(rex.playerHand.collider2D.enabled && Heard("dinosaur_push_"));
-		Down(null, Beside(rex, 100f));
+		FingerGestures.Down(Beside(rex, 100f));
 		Send(rex.playerHead, "OnTriggerStay2D", stone);
 		Run(0.3f);
 		Assert.Equal(4f, rex.rigidbody2D.velocity.x);
@@ -173,7 +173,7 @@ public class PlayerTests : GameTest
 		Assert.Equal("bone33", holder.parent.name);
 		Assert.False(Camera.main.GetComponent<FollowTarget>().isFollow);
 		Assert.True(guide.collider2D.enabled);
-		Down(null, Beside(rex, -100f));
+		FingerGestures.Down(Beside(rex, -100f));
 		Run(1f);
 		Assert.Equal("yaoshengzi2", rex._sA.AnimationName);
 		Assert.Equal(0.625f, rex.biteRopeMoveRatio, 1);
@@ -204,7 +204,7 @@ public class PlayerTests : GameTest
 		T_RexControl rex = TRex();
 		PlayerJump pad = Pad(PlayerJump.JumpDirection.Right);
 		Run(0.1f);
-		Down(null, Beside(rex, 100f));
+		FingerGestures.Down(Beside(rex, 100f));
 		Run(0.1f);
 		Send(pad.gameObject, "OnTriggerEnter2D", rex.gameObject);
 		Assert.Equal(Mode.LoseControl, rex._ControlMode);
@@ -226,7 +226,7 @@ public class PlayerTests : GameTest
 		Run(0.1f);
 		Send(right.gameObject, "OnTriggerEnter2D", rex.gameObject);
 		Assert.Equal(Mode.PlayerControl, rex._ControlMode);
-		Down(null, Beside(rex, -100f));
+		FingerGestures.Down(Beside(rex, -100f));
 		Run(0.1f);
 		Send(twoway.gameObject, "OnTriggerEnter2D", rex.gameObject);
 		Run(0.25f);
