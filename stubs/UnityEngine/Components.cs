@@ -35,6 +35,7 @@ namespace UnityEngine
 			if (kinematic) return;
 			velocity = velocity * (1f / (1f + drag * dt));
 			angularVelocity /= 1f + angularDrag * dt;
+			if (velocity.x == 0f && velocity.y == 0f && angularVelocity == 0f) return;
 			transform.position = transform.position + (Vector3)velocity * dt;
 			transform.rotation = transform.rotation * Quaternion.Euler(0f, 0f, angularVelocity * dt);
 		}

@@ -127,9 +127,10 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() where T : Component
 		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.GetComponent<T>() != null) return t.GetComponent<T>();
-			return null;
+			T found = GetComponent<T>();
+			for (Transform t = transform.parent; found == null && t != null; t = t.parent)
+				found = t.GetComponent<T>();
+			return found;
 		}
 
 		public T GetComponentInChildren<T>() where T : Component
