@@ -7,10 +7,18 @@ using System.Collections;
 /// </summary>
 public class Cage_Hoist : Hoist {
 
+	public GameObject m_Switch;
+	public GameObject m_SwitchBar;
 	public DinosaurAI _dinosaurAI;
 	public float cameraMoveDis = 15f;
 	public float boardUpY = 5f;
 	public float upTime = 2f;
+
+	protected virtual int switchID { get { return 602; } }
+
+	private void Start(){
+		Cage_Orange.HookSwitch(gameObject,m_Switch,m_SwitchBar,switchID);
+	}
 
 	public IEnumerator CageOpen(Vector3 cameraPos){
 		return Cage_Orange.Release(_dinosaurAI,cameraPos,cameraMoveDis,BoardUp());

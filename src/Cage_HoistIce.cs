@@ -6,6 +6,8 @@ using System.Collections;
 /// </summary>
 public class Cage_HoistIce : Cage_Hoist {
 
+	protected override int switchID { get { return 604; } }
+
 	public IEnumerator CageUp(Vector3 cameraPos){
 		return CageOpen(cameraPos);
 	}

@@ -6,6 +6,8 @@ using System.Collections;
 /// </summary>
 public class Cage_LightBlue : Cage_Orange {
 
+	protected override int switchID { get { return 2; } }
+
 	public IEnumerator CageOpen(Vector3 cameraPos){
 		return OpenDoor(cameraPos);
 	}

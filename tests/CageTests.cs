@@ -55,21 +55,26 @@ public class CageTests : GameTest
 	[InlineData(2)]
 	[InlineData(602)]
 	[InlineData(604)]
-	public void TheCagesReachedByTheirSwitchIdFreeTheirDinosaur(int id)
+	public void TheDoorAndHoistCagesOpenOnTheirSwitchAndFreeTheirDinosaur(int id)
 	{
 		T_RexControl rex = TRex();
 		GameObject cage = Obj("Cage", null, 20f), door = Body("Door", cage), board = Obj("Board", cage);
+		GameObject button = Collider("Switch", null, 16.3f, 1f), lever = Obj("Lever");
 		DinosaurAI dino = Dino(20f);
 		Hoist hoist = null;
 		if (id < 600)
 		{
 			Cage_Orange orange = id == 0 ? cage.AddComponent<Cage_Orange>() : cage.AddComponent<Cage_LightBlue>();
+			orange.m_Switch = button;
+			orange.m_SwitchBar = lever;
 			orange.door = door;
 			orange._dinosaurAI = dino;
 		}
 		else
 		{
 			Cage_Hoist lift = id == 602 ? cage.AddComponent<Cage_Hoist>() : cage.AddComponent<Cage_HoistIce>();
+			lift.m_Switch = button;
+			lift.m_SwitchBar = lever;
 			lift._dinosaurAI = dino;
 			hoist = lift;
 			hoist.board = board;
@@ -78,8 +83,13 @@ public class CageTests : GameTest
 			hoist.bar = new[] { Obj("Bar 0", cage), Obj("Bar 1", cage) };
 		}
 		Run(0.1f);
-		rex.PlayerGoToOpenSwitch(cage, id, Obj("Lever"), new Vector2(5f, 0f));
-		RunUntil(() => rex._sA.AnimationName == "ladongyaogan1", 2f);
+		rex.PlayerLoseIdle();
+		Touch(button);
+		Assert.False(Heard("click_touch_cartoon") || rex._PlayerState == T_RexControl.PlayerState.OpenSwitch);
+		rex.RecoverPlayerControl();
+		Touch(button);
+		RunUntil(() => rex._sA.AnimationName == "ladongyaogan1", 3f);
+		Assert.Equal(10f, rex.transform.position.x, 2);
 		Run(4f);
 		if (hoist == null) Assert.False(door.rigidbody2D.isKinematic);
 		else Assert.True(board.transform.localPosition.y > 1f && hoist.bar[1].transform.rotation.eulerAngles.z > 10f);
