@@ -484,9 +484,9 @@ public class T_RexControl : MonoBehaviour  {
 					App.MgrTool.YieldMethod(0.66f, () => {			
 						App.MgrAudio.Stop("rolling_stone_loop");
 						App.MgrAudio.Stop("snow_rolls_loop");
-						// Assumes a stone was touched during this push; the stone named
-						// SpecialRollStone keeps its low drag and goes on rolling.
-						if (stone.name == "SpecialRollStone")
+						// A pushed Wall has no stone to stop; the stone named SpecialRollStone
+						// keeps its low drag and goes on rolling.
+						if (stone == null || stone.name == "SpecialRollStone")
 							return;
 						stone.rigidbody2D.angularDrag = 10000; 
 					});
@@ -515,6 +515,7 @@ public class T_RexControl : MonoBehaviour  {
 		CancelInvoke("PlayerOtherIdle");
 		_ControlMode = ControlMode.LoseControl;
 		_PlayerState = PlayerState.Idle;
+		rigidbody2D.velocity = new Vector2(0,rigidbody2D.velocity.y);
 		_sA.state.SetAnimation(0,"huxi",true);
 	}
 

@@ -92,12 +92,17 @@ public class MechanismTests : GameTest
 		battle._velociraptor = raptor;
 		battle._meat = meat;
 		Run(0.1f);
+		FingerGestures.Down(Beside(rex, 100f));
+		Run(0.2f);
 		Send(battle.gameObject, "OnTriggerEnter2D", rex.gameObject);
+		FingerGestures.Up(Vector2.zero);
 		Assert.Equal(Mode.LoseControl, rex._ControlMode);
+		float heldAt = rex.transform.position.x;
 		RunUntil(() => raptor.gameObject.activeSelf, 3.1f);
 		Assert.Equal(Velociraptor.VctState.Come, raptor._VctState);
 		RunUntil(() => raptor._VctState == Velociraptor.VctState.Meet, 3f);
-		Assert.Equal(8f, raptor.transform.position.x, 0);
+		Assert.Equal(heldAt, rex.transform.position.x);
+		Assert.Equal(heldAt + 8f, raptor.transform.position.x, 0);
 		Run(1.3f);
 		Assert.True(rex._sA.AnimationName == "zhandouhoujiao" && Heard("tyrannosaurus_roar_1"));
 		RunUntil(() => raptor._VctState == Velociraptor.VctState.Back, 2f);

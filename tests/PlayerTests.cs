@@ -60,11 +60,12 @@ public class PlayerTests : GameTest
 	[InlineData("Stone", "rolling_stone_loop", 10000f)]
 	[InlineData("Snowball", "snow_rolls_loop", 10000f)]
 	[InlineData("SpecialRollStone", "rolling_stone_loop", 1f)]
-	public void TheHeadOnAStonePushesIt(string name, string sound, float dragAfter)
+	[InlineData("Wall", null, 0.05f)]
+	public void TheHeadOnAStoneOrWallPushesIt(string name, string sound, float dragAfter)
 	{
 		T_RexControl rex = TRex();
 		GameObject stone = Body(name, null, 4f);
-		stone.tag = "Stone";
+		stone.tag = name == "Wall" ? "Wall" : "Stone";
 		Run(0.1f);
 		Send(rex.playerHead, "OnTriggerEnter2D", stone);
 		Assert.Equal(T_RexControl.MoveMode.Push, rex._MoveMode);
@@ -74,10 +75,11 @@ public class PlayerTests : GameTest
 		Run(0.3f);
 		Assert.Equal(4f, rex.rigidbody2D.velocity.x);
 		Assert.Equal("tuishitou", rex._sA.AnimationName);
-		Assert.True(App.MgrAudio.IsPlaying(sound));
+		Assert.Equal(sound != null, App.MgrAudio.IsPlaying(sound ?? "rolling_stone_loop"));
 		FingerGestures.Up(Vector2.zero);
 		Run(0.7f);
-		Assert.False(App.MgrAudio.IsPlaying(sound));
+		Assert.False(App.MgrAudio.IsPlaying(sound ?? "rolling_stone_loop"));
+		Assert.Equal(State.Idle, rex._PlayerState);
 		Assert.Equal(dragAfter, stone.rigidbody2D.angularDrag);
 		Send(rex.playerHead, "OnTriggerExit2D", stone);
 		Assert.Equal(T_RexControl.MoveMode.Run, rex._MoveMode);

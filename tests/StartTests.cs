@@ -91,10 +91,13 @@ public class StartTests : GameTest
 	public void TrialLevelStaysHeldWhenThePurchaseIsNotPaid()
 	{
 		TrialLevel(out T_RexControl rex);
-		Run(3.1f);
+		Run(0.1f);
+		FingerGestures.Down(Beside(rex, 100f));
+		Run(3f);
 		AppStore.Answer(false);
 		Run(1f);
 		Assert.Equal(T_RexControl.ControlMode.LoseControl, rex._ControlMode);
+		Assert.Equal(0f, rex.rigidbody2D.velocity.x);
 	}
 
 	[Fact]
