@@ -70,7 +70,7 @@ public abstract class UITweener : MonoBehaviour
 
 	float mFactor, mStartFactor;
 	int mDirection = 1;
-	bool mStarted;
+	bool mStarted, mDelayed;
 	double mStartTime;
 
 	public void PlayForward() { Play(1); }
@@ -80,14 +80,17 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mDirection = direction;
 		mStarted = true;
-		mStartTime = Engine.now + delay;
+		mDelayed = false;
+		mStartTime = Engine.now;
 		mStartFactor = mFactor;
 		enabled = true;
 	}
 
+	/// <summary>The delay is taken when the tween first updates, so a caller may set it after Begin.</summary>
 	void Update()
 	{
 		if (!mStarted) Play(mDirection);
+		if (!mDelayed) { mDelayed = true; mStartTime += delay; }
 		double t = Engine.now - mStartTime;
 		if (t < 0) return;
 		float f = mStartFactor + mDirection * (duration > 0f ? (float)(t / duration) : 1f);

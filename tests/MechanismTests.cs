@@ -156,10 +156,14 @@ public class MechanismTests : GameTest
 		Assert.Equal(315f, roll.m_bridge[1].transform.localRotation.eulerAngles.z, 2);
 	}
 
-	/// <summary>The trigger takes the T-Rex on the bridge under system control and lets him off, in control, after that long.</summary>
+	/// <summary>
+	/// The trigger takes the T-Rex on the bridge under system control and lets him off, in control,
+	/// after that long, where the bridge has stopped.
+	/// </summary>
 	static void Ride(T_RexControl rex, GameObject trigger, string message, GameObject bridge, float seconds)
 	{
 		Send(trigger, message, rex.gameObject);
+		float onBridge = rex.transform.position.y - bridge.transform.position.y;
 		Assert.Same(bridge.transform, rex.transform.parent);
 		Assert.Equal(Mode.SystemControl, rex._ControlMode);
 		Run(seconds - 0.1f);
@@ -167,6 +171,7 @@ public class MechanismTests : GameTest
 		Run(0.2f);
 		Assert.Null(rex.transform.parent);
 		Assert.Equal(Mode.PlayerControl, rex._ControlMode);
+		Assert.Equal(onBridge, rex.transform.position.y - bridge.transform.position.y, 3);
 	}
 
 	[Fact]

@@ -275,13 +275,18 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void MyTweenStartsFromTheCurrentValueAndSnapsWithNoDuration()
+	public void MyTweenStartsFromTheCurrentValueAfterItsDelayAndSnapsWithNoDuration()
 	{
 		GameObject thing = Obj("Thing", null, 1f, 1f);
 		SpriteRenderer sprite = thing.AddComponent<SpriteRenderer>();
-		MyTween.PositionPlay(thing, 1f, new Vector3(3f, 1f, 0f), UITweener.Method.Linear);
+		MyTween.PositionPlay(thing, 1f, new Vector3(3f, 1f, 0f), UITweener.Method.Linear, UITweener.Style.Once, 0.3f);
+		Run(0.3f);
+		Assert.Equal(1f, thing.transform.localPosition.x);
 		Run(0.5f);
 		Assert.Equal(2f, thing.transform.localPosition.x, 3);
+		MyTween.PositionPlay(thing, 1f, new Vector3(4f, 1f, 0f), UITweener.Method.Linear);
+		Run(0.2f);
+		Assert.Equal(2.4f, thing.transform.localPosition.x, 3);
 		TweenScale scale = MyTween.ScalePlay(thing, 0f, Vector3.one * 2f, UITweener.Method.Linear);
 		Assert.False(scale.enabled);
 		Assert.Equal(2f, thing.transform.localScale.x);

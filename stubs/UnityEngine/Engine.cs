@@ -32,8 +32,8 @@ namespace UnityEngine
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
 		/// <summary>
-		/// One frame of Time.deltaTime: Start, FixedUpdate, the physics step, coroutines and invokes,
-		/// Update, LateUpdate, OnGUI, then the destroys and the level load that are due.
+		/// One frame of Time.deltaTime: Start, FixedUpdate, the physics step, invokes, Update,
+		/// coroutines, LateUpdate, OnGUI, then the destroys and the level load that are due.
 		/// </summary>
 		public static void Frame()
 		{
@@ -44,9 +44,6 @@ namespace UnityEngine
 			Broadcast("FixedUpdate");
 			foreach (GameObject g in objects.ToArray())
 				if (g.activeInHierarchy && g.rigidbody2D) g.rigidbody2D.Simulate(Time.deltaTime);
-			foreach (Coroutine r in routines.ToArray())
-				if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-				else if (frame > r.frame && now >= r.wake - Epsilon && routines.Contains(r)) Resume(r);
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (!i.owner) invokes.Remove(i);
@@ -55,6 +52,9 @@ namespace UnityEngine
 				Call(i.owner, i.name, null);
 			}
 			Broadcast("Update");
+			foreach (Coroutine r in routines.ToArray())
+				if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
+				else if (frame > r.frame && now >= r.wake - Epsilon && routines.Contains(r)) Resume(r);
 			Broadcast("LateUpdate");
 			Broadcast("OnGUI");
 			foreach (KeyValuePair<double, Object> d in destroys.ToArray())
