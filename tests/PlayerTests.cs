@@ -60,7 +60,7 @@ public class PlayerTests : GameTest
 	[InlineData("Stone", "rolling_stone_loop", 10000f)]
 	[InlineData("Snowball", "snow_rolls_loop", 10000f)]
 	[InlineData("SpecialRollStone", "rolling_stone_loop", 1f)]
-	[InlineData("Wall", null, 0.05f)]
+	[InlineData("Wall", "rolling_stone_loop", 0.05f)]
 	public void TheHeadOnAStoneOrWallPushesIt(string name, string sound, float dragAfter)
 	{
 		T_RexControl rex = TRex();
@@ -75,10 +75,10 @@ public class PlayerTests : GameTest
 		Run(0.3f);
 		Assert.Equal(4f, rex.rigidbody2D.velocity.x);
 		Assert.Equal("tuishitou", rex._sA.AnimationName);
-		Assert.Equal(sound != null, App.MgrAudio.IsPlaying(sound ?? "rolling_stone_loop"));
+		Assert.Equal(name != "Wall", App.MgrAudio.IsPlaying(sound));
 		FingerGestures.Up(Vector2.zero);
 		Run(0.7f);
-		Assert.False(App.MgrAudio.IsPlaying(sound ?? "rolling_stone_loop"));
+		Assert.False(App.MgrAudio.IsPlaying(sound));
 		Assert.Equal(State.Idle, rex._PlayerState);
 		Assert.Equal(dragAfter, stone.rigidbody2D.angularDrag);
 		Send(rex.playerHead, "OnTriggerExit2D", stone);
