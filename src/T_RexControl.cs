@@ -203,8 +203,8 @@ public class T_RexControl : MonoBehaviour  {
 				stone = other.gameObject;
 				_MoveMode=MoveMode.Push;
 
-				// Stone rolling sound waits 0.2 s and is not restarted while its loop is still
-				// playing.
+				// Stone rolling sound waits 0.2 s, is not restarted while its loop is still
+				// playing, and is not started once the push has ended.
 				if(fingerDown)
 				{
 					// Low angular drag lets the stone roll while pushed; after a push, OnFingerUp
@@ -215,7 +215,8 @@ public class T_RexControl : MonoBehaviour  {
 						if(App.MgrAudio.IsPlaying("snow_rolls_loop"))
 							return;
 						App.MgrTool.YieldMethod(0.2f,()=>{
-							App.MgrAudio.Play("snow_rolls_loop",true);
+							if(_MoveMode==MoveMode.Push&&!App.MgrAudio.IsPlaying("snow_rolls_loop"))
+								App.MgrAudio.Play("snow_rolls_loop",true);
 						});
 					}	
 					else
@@ -223,7 +224,8 @@ public class T_RexControl : MonoBehaviour  {
 						if(App.MgrAudio.IsPlaying("rolling_stone_loop"))
 							return;
 						App.MgrTool.YieldMethod(0.2f,()=>{
-							App.MgrAudio.Play("rolling_stone_loop",true);
+							if(_MoveMode==MoveMode.Push&&!App.MgrAudio.IsPlaying("rolling_stone_loop"))
+								App.MgrAudio.Play("rolling_stone_loop",true);
 						});
 					}
 				}		
@@ -659,6 +661,8 @@ public class T_RexControl : MonoBehaviour  {
 	
 	public IEnumerator PlayerDeshKnock()
 	{
+		CancelInvoke("PlayerIdle");
+		CancelInvoke("PlayerOtherIdle");
 		_ControlMode = ControlMode.SystemControl;
 		_PlayerState = PlayerState.Moving;
 		backHowl = false;

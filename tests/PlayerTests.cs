@@ -256,6 +256,10 @@ public class PlayerTests : GameTest
 		Assert.Equal(0.68f, rex._sA.timeScale);
 		Run(2.9f);
 		Assert.True(Heard("tyrannosaurus_roar_1") && rex._sA.timeScale == 1f && rex._sA.AnimationName == "huxi");
+		rex.RecoverPlayerControl();
+		FingerGestures.Down(Beside(rex, 100f));
+		Run(0.1f);
+		FingerGestures.Up(Vector2.zero);
 		rex.StartCoroutine(rex.PlayerDeshKnock());
 		Run(0.1f);
 		Assert.Equal(-3f, rex.rigidbody2D.velocity.x);
