@@ -54,6 +54,7 @@ public class Logo : MonoBehaviour {
 		yield return new WaitForSeconds(3.6f);
 		CancelInvoke("StepVoice");
 
+		m_Click = true;
 		App.MgrLevel.Load("Title",0,LoadType.StreamAsync);
 
 	}
@@ -65,6 +66,7 @@ public class Logo : MonoBehaviour {
 				// Stopped by name, which works because the coroutine was started by its string
 				// name.
 				StopCoroutine("AudiosPlay");
+				CancelInvoke("StepVoice");
 				// m_Click is set first so repeated key presses in OnGUI load the scene only once.
 				App.MgrLevel.Load("Title",0,LoadType.StreamFadeAsync);
 			}
