@@ -45,10 +45,10 @@ public class HeadFlag : MonoBehaviour {
 	void HeadIdle(){
 		// Index 0 is the looping idle, so picks start at 1; Random.Range with ints excludes the
 		// upper bound, so with four names the pick is 1, 2 or 3.
-		int default1 = UnityEngine.Random.Range(1,idleName.Length);
-		headAnim.state.SetAnimation (0,idleName[default1],false);
+		int idleIndex = UnityEngine.Random.Range(1,idleName.Length);
+		headAnim.state.SetAnimation (0,idleName[idleIndex],false);
 		// Only the last idle variant gets a howl, played after howlDelay to match the animation.
-		if(default1 == idleName.Length -1){
+		if(idleIndex == idleName.Length -1){
 			App.MgrTool.YieldMethod(howlDelay,delegate {
 				App.MgrAudio.RandomPlay(howlVoice,false);
 			});

@@ -15,17 +15,17 @@ public class Hoist : MonoBehaviour {
 	protected void BarForm(){
 		board.transform.localPosition = new Vector2(0,board.transform.localPosition.y);
 		// Height of the board above the lower board; both bar placement and tilt scale with it.
-		float cos = board.transform.localPosition.y - downBoard.transform.localPosition.y;
+		float height = board.transform.localPosition.y - downBoard.transform.localPosition.y;
 		
 		for(int i = 0 ; i < bar.Length ; i++){
 			// Bars come in pairs tilted opposite ways; with 8 bars and a gap of 4, bars 0 and 1
 			// both sit 0.5 below the board.
 			if(i%2==0){
-				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - cos*(i+1)/bar.Length); 
-				bar[i].transform.rotation = Quaternion.Euler(0,0,-cos*fNum);
+				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - height*(i+1)/bar.Length); 
+				bar[i].transform.rotation = Quaternion.Euler(0,0,-height*fNum);
 			}else{
-				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - cos*(i)/bar.Length); 
-				bar[i].transform.rotation = Quaternion.Euler(0,0,cos*fNum);
+				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - height*(i)/bar.Length); 
+				bar[i].transform.rotation = Quaternion.Euler(0,0,height*fNum);
 			}
 		}
 	}

@@ -55,10 +55,10 @@ public class MacadamBridge : MonoBehaviour {
 			yield return new WaitForSeconds(dropGap);
 			// Crack sounds play only on every other stone so they do not stack up.
 			if(i%2==0){
-				int default1 = Random.Range(0,2);
-				if(default1 == 0){
+				int crack = Random.Range(0,2);
+				if(crack == 0){
 					App.MgrAudio.MultPlay("rock_crack");
-				}else if(default1 == 1){
+				}else if(crack == 1){
 					App.MgrAudio.MultPlay("rock_creak_2");
 				}
 

@@ -90,15 +90,15 @@ public class RiseandfallBridge : MonoBehaviour {
 		// X is pinned to 0 so the tween moves the board only vertically.
 		board.transform.localPosition = new Vector2(0,board.transform.localPosition.y);
 		// Lift height; bar gaps and bar angles, height times fNum degrees, scale with it.
-		float cos = board.transform.localPosition.y - floor.transform.localPosition.y;
+		float height = board.transform.localPosition.y - floor.transform.localPosition.y;
 		
 		for(int i = 0 ; i < bar.Length ; i++){
 			if(i%2==0){
-				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - cos*(i+1)/bar.Length); 
-				bar[i].transform.rotation = Quaternion.Euler(0,0,-cos*fNum);
+				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - height*(i+1)/bar.Length); 
+				bar[i].transform.rotation = Quaternion.Euler(0,0,-height*fNum);
 			}else{
-				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - cos*(i)/bar.Length); 
-				bar[i].transform.rotation = Quaternion.Euler(0,0,cos*fNum);
+				bar[i].transform.position =new Vector2(bar[i].transform.position.x,board.transform.position.y - height*(i)/bar.Length); 
+				bar[i].transform.rotation = Quaternion.Euler(0,0,height*fNum);
 			}
 		}
 	}

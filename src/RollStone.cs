@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class RollStone : MonoBehaviour {
 
-	bool v;
+	bool landed;
 	// Use this for initialization
 	void Start () {
 		Collider2DEvent.Get(gameObject).Event_ColliderEnter2D += delegate(GameObject go, Collision2D other) {
 			// The rolling sound plays only on the first landing on the object named Di.
-			if(other.gameObject.name == "Di" && !v){
+			if(other.gameObject.name == "Di" && !landed){
 				App.MgrAudio.Play("rolling_stone_down");
-				v = true;
+				landed = true;
 			}
 		};
 		Collider2DEvent.Get(gameObject).Event_TriggerEnter2D += delegate(GameObject go, Collider2D other) {

@@ -5,18 +5,18 @@ public class Snowball : MonoBehaviour {
     private float ballscale;
     private float ballStartPosX;
     private float ballNowPosX;
-    private bool v;
+    private bool impacted;
 	// Use this for initialization
 	void Start () {
         ballStartPosX = transform.position.x;
 
 	    Collider2DEvent.Get(gameObject).Event_TriggerEnter2D += (GameObject go, Collider2D other) =>
 	    {
-            // v makes the impact sound play only on the first contact with the object named "Di".
-            if (other.gameObject.name == "Di" && !v)
+            // The impact sound plays only on the first contact with the object named "Di".
+            if (other.gameObject.name == "Di" && !impacted)
             {
                 App.MgrAudio.Play("snow_ball_impact", 0.4f);
-                v = true;
+                impacted = true;
             }
 	    };
 	}
