@@ -12,13 +12,13 @@ public class MyRope : MonoBehaviour {
 
 	void Start () {
 		lineRend = GetComponent<LineRenderer>();
-		RopeCreat();
+		RopeCreate();
 	}
 	
 	/// <summary>
 	/// Every direct child is a chain link in hierarchy order; the line needs one vertex per link.
 	/// </summary>
-	void RopeCreat(){
+	void RopeCreate(){
 		chains = new List<Transform>();
 		foreach(Transform chainTransform in transform){
 			chains.Add(chainTransform);

@@ -826,7 +826,7 @@ public class T_RexControl : MonoBehaviour  {
 
 	GameObject cageObject;
 	int cageID;
-	GameObject swtichBar;
+	GameObject switchBar;
 
 	public void PlayerGoToOpenSwitch(GameObject cage,int id,GameObject bar,Vector2 pp)
 	{
@@ -836,7 +836,7 @@ public class T_RexControl : MonoBehaviour  {
 		_PlayerState = PlayerState.OpenSwitch;
 		cageObject = cage;
 		cageID = id;
-		swtichBar = bar;
+		switchBar = bar;
 		playerPoint = pp;
 		pointA = playerPoint.x;
 		// The approach zone reaches 10 units right of the lever point; inside it the dinosaur
@@ -896,7 +896,7 @@ public class T_RexControl : MonoBehaviour  {
 		_sA.state.SetAnimation(0,"ladongyaogan1",false);
 		
 		yield return new WaitForSeconds(0.69f);
-		TweenRotation.Begin(swtichBar,0.2f,Quaternion.Euler(new Vector3(0,0,30)));
+		TweenRotation.Begin(switchBar,0.2f,Quaternion.Euler(new Vector3(0,0,30)));
 		App.MgrAudio.Play("rotate_down",false);
 		
 		yield return new WaitForSeconds(0.51f);		
