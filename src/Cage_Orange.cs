@@ -44,7 +44,7 @@ public class Cage_Orange : MonoBehaviour {
 
 		UIEventListener.Get(m_Switch).onPress += delegate(GameObject go,bool isDown){
 			if(isDown){
-				if(_TRC._ControlMode != 0) return;
+				if(_TRC._ControlMode != T_RexControl.ControlMode.PlayerControl) return;
 
 				App.MgrAudio.Play("click_touch_cartoon");
 				App.MgrTool.TweenPress(m_Switch,0.2f,1.2f);

@@ -30,9 +30,9 @@ public class Cage_PurpleOrCyan : MonoBehaviour {
 		UIEventListener.Get (m_Switch).onPress += delegate(GameObject go, bool isDown) {
 			if(isDown){
 
-				// Presses are ignored unless the player is in control mode 0, so the cage sequence
+				// Presses are ignored unless the player is in control, so the cage sequence
 				// cannot be started twice or mid-action.
-				if(_TRC._ControlMode != 0) return;
+				if(_TRC._ControlMode != T_RexControl.ControlMode.PlayerControl) return;
 
 				App.MgrAudio.Play("click_touch_cartoon");
 				App.MgrTool.TweenPress(m_Switch, 0.2f, 1.2f);
