@@ -33,7 +33,7 @@ public class Balloon : MonoBehaviour {
 	}
     private void BalloonSwing()
     {
-        rigidbody2D.AddForce(Vector2.right * (float)Random.Range(-4, 5) * 10);
+        rigidbody2D.AddForce(Vector2.right * Random.Range(-4, 5) * 10);
     }
 
     private void BalloonBroken()

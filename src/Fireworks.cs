@@ -9,8 +9,7 @@ public class Fireworks : MonoBehaviour {
 		Collider2DEvent.Get (gameObject).Event_TriggerEnter2D += delegate(GameObject go, Collider2D other) {
 			if(other.tag == "Player"){
 				// Random.Range(1, 4) picks fireworks_1 to fireworks_3.
-				int ran = Random.Range(1, 4);
-				App.MgrAudio.MultPlay("fireworks_" + ran);
+				App.MgrAudio.MultPlay("fireworks_" + Random.Range(1, 4));
 
 				_particle.Play(true);
 			}

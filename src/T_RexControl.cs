@@ -175,8 +175,7 @@ public class T_RexControl : MonoBehaviour  {
 			if(other.tag=="Chain")
 			{
 				playerHand.collider2D.enabled = true;
-				int r = Random.Range(1,5);
-				App.MgrAudio.Play("chain_"+r,false);
+				App.MgrAudio.Play("chain_"+Random.Range(1,5),false);
 			}
 
 			// Pushing only starts under player control; the push direction is stored so a later
@@ -186,8 +185,7 @@ public class T_RexControl : MonoBehaviour  {
 				if(_ControlMode!=ControlMode.PlayerControl)
 					return;
 				playerHand.collider2D.enabled=true;
-				int r = Random.Range(1,4);
-				App.MgrAudio.Play("dinosaur_push_"+r,false);
+				App.MgrAudio.Play("dinosaur_push_"+Random.Range(1,4),false);
 				_MoveMode = MoveMode.Push;
 
 				flowDirection = _MoveDirection;
@@ -582,8 +580,7 @@ public class T_RexControl : MonoBehaviour  {
 		
 		yield return new WaitForSeconds(t);
 		_sA.state.SetAnimation(0,"paotiao4",false);	
-		int r = Random.Range(1,3);
-		App.MgrAudio.Play("dinosaur_land_"+r,false);
+		App.MgrAudio.Play("dinosaur_land_"+Random.Range(1,3),false);
 		
 		yield return new WaitForSeconds(0.5f);
 		rigidbody2D.gravityScale=1.5f;
@@ -721,8 +718,7 @@ public class T_RexControl : MonoBehaviour  {
 		App.MgrAudio.Play("ski_loop",true,0.8f);
 		
 		yield return new WaitForSeconds(0.7f);
-		int r = Random.Range(1,3);
-		App.MgrAudio.Play("dinosaur_land_"+r,false);
+		App.MgrAudio.Play("dinosaur_land_"+Random.Range(1,3),false);
 		
 		yield return new WaitForSeconds(1.2f);
 		App.MgrAudio.Stop("ski_loop");
